@@ -79,6 +79,7 @@ namespace AudioEnhance
         /// <param name="nDeviceID">设备标识 Device ID</param>
         public static void SetDefaultPlaybackDevice(int nDeviceID)
         {
+            InterfaceEntry.AudioPolicyEntry(nDeviceID, Constant.SetDefaultPlaybackDevice);
         }
 
         /// <summary>

@@ -78,16 +78,10 @@ namespace AudioEnhance.Helper
                 // Profiles read from disk are marked Initialized, like the ones built in the
                 // presets.
                 MainConfig.EQProfiles.ForEach((eq => eq.Initialized = true));
-                int[] advanSettings = new int[12];
                 // Packs settings as [enabled, value] pairs, so entry k fills slots 2k and 2k+1.
                 // Example: entry 0 enabled with value 5 gives slots 0 and 1 as 1 and 5. Only the
                 // first six entries are sent, so the list must hold at least six items.
-                for (int i = 0; i < 6; i++)
-                {
-                    advanSettings[i * 2] = MainConfig.AdvancedSettings[i].Enabled ? 1 : 0;
-                    advanSettings[i * 2 + 1] = MainConfig.AdvancedSettings[i].Value;
-                }
-                Streaming.Instance.SetAdvancedSettings(advanSettings);
+                MainConfig.SendAdvancedSettings();
             }
 
             //load more settings config
@@ -280,13 +274,7 @@ namespace AudioEnhance.Helper
 
             // Same packing as in LoadConfig. Only the first six entries are passed on, so the last
             // two presets never reach Streaming from here.
-            int[] advanSettings = new int[12];
-            for (int k = 0; k < 6; k++)
-            {
-                advanSettings[k * 2] = MainConfig.AdvancedSettings[k].Enabled ? 1 : 0;
-                advanSettings[k * 2 + 1] = MainConfig.AdvancedSettings[k].Value;
-            }
-            Streaming.Instance.SetAdvancedSettings(advanSettings);
+            MainConfig.SendAdvancedSettings();
         }
 
 

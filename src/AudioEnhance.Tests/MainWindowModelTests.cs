@@ -1,4 +1,3 @@
-using AudioEnhance.Helper;
 using Common.Helper;
 using System.IO;
 using Xunit;
@@ -12,8 +11,9 @@ namespace AudioEnhance.Tests
         /// </summary>
         internal static MainWindowModel PresetModel()
         {
-            var model = ConfigManager.Instance.MainConfig = new MainWindowModel();
-            ConfigManager.Instance.SetDefaultMainConfig();
+            var model = new MainWindowModel();
+            ConfigManagerAccess.Use(model);
+            ConfigManagerAccess.SetDefaultMainConfig();
             return model;
         }
 

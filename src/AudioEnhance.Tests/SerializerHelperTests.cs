@@ -31,6 +31,16 @@ namespace AudioEnhance.Tests
         }
 
         [Fact]
+        public void SerializeWritesToAPlainFileName()
+        {
+            string path = Path.GetRandomFileName();
+
+            Assert.True(SerializerHelper.Serialize(new EQProfile(), path));
+            Assert.True(File.Exists(path));
+            File.Delete(path);
+        }
+
+        [Fact]
         public void DeSerializeGivesNullForAMissingFileAndForADoctype()
         {
             string path = Path.GetTempFileName();

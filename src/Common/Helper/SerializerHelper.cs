@@ -32,7 +32,8 @@ namespace Common.Helper
                 {
                     return false;
                 }
-                if (!Directory.Exists(Path.GetDirectoryName(filePath)))
+                // A plain file name has no folder part, and is written to the current folder.
+                if (!string.IsNullOrEmpty(Path.GetDirectoryName(filePath)) && !Directory.Exists(Path.GetDirectoryName(filePath)))
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                 }

@@ -58,20 +58,21 @@ namespace AudioEnhance
             }
             // value indexes PlaybackDevices, which skips the virtual device and blank names, so it
             // is not a stream device index; the name is matched back to an index below. An index
-            // outside the list throws before the try.
+            // outside the list, such as a stored one for a device since unplugged, ends in the
+            // catch and leaves SelectedDevice unchanged.
             set
             {
                 //更改输出设备时，及时更改输出，而不必重新点开关
-                string strSelectedDevice = PlaybackDevices[value].ToString();
                 try
                 {
-                    // Substring match: the first compatible device whose name contains the
-                    // selected name wins. If none matches, nOutputDeviceID keeps its previous
+                    string strSelectedDevice = PlaybackDevices[value].ToString();
+                    // The first compatible device other than the virtual one whose trimmed name is
+                    // the selected name wins. If none matches, nOutputDeviceID keeps its previous
                     // value.
                     for (int i = 0; i < Streaming.GetCompatibleRenderDeviceCount(); i++)
                     {
                         string szDevice = Streaming.GetCompatibleRenderDeviceName(i);
-                        if (!string.IsNullOrEmpty(szDevice) && szDevice.Contains(strSelectedDevice))
+                        if (i != _VirtualDeviceID && !string.IsNullOrEmpty(szDevice) && szDevice.Trim() == strSelectedDevice)
                         {
                             nOutputDeviceID = i;
                             break;
@@ -239,10 +240,9 @@ namespace AudioEnhance
             }
             else                // 关闭状态
             {
-                // Off: the stored index is resolved again by name. The first device whose name is
-                // contained in the stored name wins. Example: device 0 "Speakers", device 2
-                // "Speakers (USB)", nOutputDeviceID 2 gives 0. An empty name or no match falls
-                // back to the raw index.
+                // Off: the stored index is resolved again by name. The first device with the
+                // stored device's name wins. An empty name or no match falls back to the raw
+                // index.
                 string szUserPlaybackDeviceName = Streaming.GetCompatibleRenderDeviceName(nOutputDeviceID);
                 if (string.IsNullOrEmpty(szUserPlaybackDeviceName))
                 {
@@ -253,7 +253,7 @@ namespace AudioEnhance
                 for (int i = 0; i < Streaming.GetCompatibleRenderDeviceCount(); i++)
                 {
                     string szDevice = Streaming.GetCompatibleRenderDeviceName(i);
-                    if (!string.IsNullOrEmpty(szDevice) && szUserPlaybackDeviceName.Contains(szDevice))
+                    if (!string.IsNullOrEmpty(szDevice) && szUserPlaybackDeviceName == szDevice)
                     {
                         nResultID = i;
                         break;
@@ -291,7 +291,7 @@ namespace AudioEnhance
                 for (int i = 0; i < Streaming.GetCompatibleRenderDeviceCount(); i++)
                 {
                     string szDevice = Streaming.GetCompatibleRenderDeviceName(i);
-                    if (!string.IsNullOrEmpty(szDevice) && szUserPlaybackDeviceName.Contains(szDevice))
+                    if (!string.IsNullOrEmpty(szDevice) && szUserPlaybackDeviceName == szDevice)
                     {
                         nResultID = i;
                         break;

@@ -32,7 +32,7 @@ namespace AudioEnhance.Helper
 
 
         public static readonly DependencyProperty IconSizeProperty =
-            DependencyProperty.Register("IconSize", typeof(object), typeof(ImageToggleButton), new PropertyMetadata(null));
+            DependencyProperty.Register("IconSize", typeof(double), typeof(ImageToggleButton), new PropertyMetadata(double.NaN));
 
         static ImageToggleButton()
         {

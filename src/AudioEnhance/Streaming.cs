@@ -396,6 +396,10 @@ namespace AudioEnhance
                     _Processor = InterfaceEntry.CreateClassInstance(InterfaceEntry.ClassProcessor, IntPtr.Zero);
                 }
 
+                // A manager that another thread started since the stop above is freed before it
+                // is replaced.
+                StopStreaming();
+
                 // The streaming manager is created with the processor handle as its parameter. It
                 // must therefore be freed before the processor, which is the order the finalizer
                 // follows.

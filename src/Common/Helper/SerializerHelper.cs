@@ -33,9 +33,10 @@ namespace Common.Helper
                     return false;
                 }
                 // A plain file name has no folder part, and is written to the current folder.
-                if (!string.IsNullOrEmpty(Path.GetDirectoryName(filePath)) && !Directory.Exists(Path.GetDirectoryName(filePath)))
+                string directory = Path.GetDirectoryName(filePath);
+                if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(filePath));
+                    Directory.CreateDirectory(directory);
                 }
                 // Uses the runtime type, so members of a derived type are written too.
                 var xs = new XmlSerializer(obj.GetType());

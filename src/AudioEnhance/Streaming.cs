@@ -150,8 +150,7 @@ namespace AudioEnhance
                 }
                 // The name is read up to the first null character, so the native side must
                 // terminate it inside the 1024-character buffer.
-                string strDeviceName = Marshal.PtrToStringUni(pszBuffer);
-                return strDeviceName;
+                return Marshal.PtrToStringUni(pszBuffer);
             }
             catch (Exception)
             {
@@ -311,8 +310,8 @@ namespace AudioEnhance
             _StreamingManager = IntPtr.Zero;
             // The buffer holds SpectrumLength floats of 4 bytes each: 257 × 4 = 1028 bytes. It is
             // allocated once for the life of the singleton and reused by every GetSpectrumAndVU
-            // call. If SpectrumLength changes, this size must change with it.
-            _SpectrumBuffer = Marshal.AllocHGlobal(257 * 4);
+            // call.
+            _SpectrumBuffer = Marshal.AllocHGlobal(SpectrumLength * sizeof(float));
 
             try
             {
@@ -405,10 +404,6 @@ namespace AudioEnhance
                 // follows.
                 _StreamingManager = InterfaceEntry.CreateClassInstance(InterfaceEntry.ClassStreamingManager, _Processor);
 
-                // Despite its name, this variable carries the streaming type (PMME), which is the
-                // first native argument, not a surround mode.
-                int surroundMode = InterfaceEntry.StreamingTypePMME;
-
                 // Argument order is streaming type, capture device index, capture latency level,
                 // render device index, render latency level. A swap is not caught here, because
                 // all five are plain ints.
@@ -416,7 +411,7 @@ namespace AudioEnhance
                     InterfaceEntry.ClassStreamingManager,
                     _StreamingManager,
                     InterfaceEntry.MethodStartStreaming,
-                    surroundMode,
+                    InterfaceEntry.StreamingTypePMME,
                     nCaptureDeviceID,
                     nCaptureLatency,
                     nDevice,

@@ -147,14 +147,14 @@ namespace AudioEnhance.Helper
         }
 
         /// <summary>
-        /// i is the playback device index and j the audio source type index, each 0 to 2. Any other
+        /// The playback device index and the audio source type index are each 0 to 2. Any other
         /// pair matches no branch and leaves AdvancedSettings as it was.
         /// </summary>
-        private void SetDefaultAdvan(int i, int j)
+        private void SetDefaultAdvan(int playbackDevice, int audioSourceType)
         {
             // Every preset list keeps the same eight SettingType entries in the same order.
             // Packing reads by position, so reordering them changes what Streaming receives.
-            if (i == 0 && j == 0)
+            if (playbackDevice == 0 && audioSourceType == 0)
             {
                 MainConfig.AdvancedSettings = new List<AdvancedSetting>() {
                     new AdvancedSetting(SettingType.DialogueEnhance){ Name = "对白增强", Maximum = 10, Value = 5, Enabled = true },
@@ -167,7 +167,7 @@ namespace AudioEnhance.Helper
                     new AdvancedSetting(SettingType.Clipper){ Name = "限幅器", Maximum = 10, Value = 3, Enabled = true }
                 };
             }
-            if (i == 0 && j == 1)
+            if (playbackDevice == 0 && audioSourceType == 1)
             {
                 MainConfig.AdvancedSettings = new List<AdvancedSetting>() { 
                     new AdvancedSetting(SettingType.DialogueEnhance){ Name = "对白增强", Maximum = 10, Value = 4, Enabled = true },
@@ -180,7 +180,7 @@ namespace AudioEnhance.Helper
                     new AdvancedSetting(SettingType.Clipper){ Name = "限幅器", Maximum = 10, Value = 3, Enabled = true }
                 };
             }
-            if (i == 0 && j == 2)
+            if (playbackDevice == 0 && audioSourceType == 2)
             {
                 MainConfig.AdvancedSettings = new List<AdvancedSetting>() { 
                     new AdvancedSetting(SettingType.DialogueEnhance){ Name = "对白增强", Maximum = 10, Value = 4, Enabled = true },
@@ -193,7 +193,7 @@ namespace AudioEnhance.Helper
                     new AdvancedSetting(SettingType.Clipper){ Name = "限幅器", Maximum = 10, Value = 3, Enabled = true }
                 };
             }
-            if (i == 1 && j == 0)
+            if (playbackDevice == 1 && audioSourceType == 0)
             {
                 MainConfig.AdvancedSettings = new List<AdvancedSetting>() {
                     new AdvancedSetting(SettingType.DialogueEnhance){ Name = "对白增强", Maximum = 10, Value = 6, Enabled = true },
@@ -206,7 +206,7 @@ namespace AudioEnhance.Helper
                     new AdvancedSetting(SettingType.Clipper){ Name = "限幅器", Maximum = 10, Value = 3, Enabled = true }
                 };
             }
-            if (i == 1 && j == 1)
+            if (playbackDevice == 1 && audioSourceType == 1)
             {
                 MainConfig.AdvancedSettings = new List<AdvancedSetting>() {
                     new AdvancedSetting(SettingType.DialogueEnhance){ Name = "对白增强", Maximum = 10, Value = 5, Enabled = true },
@@ -219,7 +219,7 @@ namespace AudioEnhance.Helper
                     new AdvancedSetting(SettingType.Clipper){ Name = "限幅器", Maximum = 10, Value = 3, Enabled = true }
                 };
             }
-            if (i == 1 && j == 2)
+            if (playbackDevice == 1 && audioSourceType == 2)
             {
                 MainConfig.AdvancedSettings = new List<AdvancedSetting>() { 
                     new AdvancedSetting(SettingType.DialogueEnhance){ Name = "对白增强", Maximum = 10, Value = 6, Enabled = true },
@@ -232,7 +232,7 @@ namespace AudioEnhance.Helper
                     new AdvancedSetting(SettingType.Clipper){ Name = "限幅器", Maximum = 10, Value = 3, Enabled = true }
                 };
             }
-            if (i == 2 && j == 0)
+            if (playbackDevice == 2 && audioSourceType == 0)
             {
                 MainConfig.AdvancedSettings = new List<AdvancedSetting>() {
                     new AdvancedSetting(SettingType.DialogueEnhance){ Name = "对白增强", Maximum = 10, Value = 5, Enabled = true },
@@ -245,7 +245,7 @@ namespace AudioEnhance.Helper
                     new AdvancedSetting(SettingType.Clipper){ Name = "限幅器", Maximum = 10, Value = 3, Enabled = true }
                 };
             }
-            if (i == 2 && j == 1)
+            if (playbackDevice == 2 && audioSourceType == 1)
             {
                 MainConfig.AdvancedSettings = new List<AdvancedSetting>() {
                     new AdvancedSetting(SettingType.DialogueEnhance){ Name = "对白增强", Maximum = 10, Value = 4, Enabled = true },
@@ -258,7 +258,7 @@ namespace AudioEnhance.Helper
                     new AdvancedSetting(SettingType.Clipper){ Name = "限幅器", Maximum = 10, Value = 3, Enabled = true }
                 };
             }
-            if (i == 2 && j == 2)
+            if (playbackDevice == 2 && audioSourceType == 2)
             {
                 MainConfig.AdvancedSettings = new List<AdvancedSetting>() { 
                     new AdvancedSetting(SettingType.DialogueEnhance){ Name = "对白增强", Maximum = 10, Value = 4, Enabled = true },

@@ -72,9 +72,9 @@ namespace AudioEnhance
                 System.Environment.Exit(0);
                 return;
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                Trace.WriteLine(ex2.Message);
+                Trace.WriteLine(ex.Message);
                 System.Environment.Exit(0);
             }
 

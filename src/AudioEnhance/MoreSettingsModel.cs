@@ -65,7 +65,7 @@ namespace AudioEnhance
                 //更改输出设备时，及时更改输出，而不必重新点开关
                 try
                 {
-                    string strSelectedDevice = PlaybackDevices[value].ToString();
+                    string strSelectedDevice = PlaybackDevices[value];
                     // The first compatible device other than the virtual one whose trimmed name is
                     // the selected name wins. If none matches, nOutputDeviceID keeps its previous
                     // value.

@@ -75,7 +75,6 @@ namespace Common.Helper
                     return default(T);
                 }
 
-                T result;
                 // DTDs are prohibited and there is no resolver, so a DOCTYPE makes reading fail
                 // and no external resources are fetched.
                 using (StreamReader streamReader = new StreamReader(filePath, Encoding.UTF8))
@@ -83,10 +82,8 @@ namespace Common.Helper
                     new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
                 {
                     var xmlSerializer = new XmlSerializer(typeof(T));
-                    result = (T)xmlSerializer.Deserialize(xmlReader);
+                    return (T)xmlSerializer.Deserialize(xmlReader);
                 }
-
-                return result;
             }
             catch (Exception exception)
             {
